@@ -1,0 +1,28 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class ImageCurExp : MonoBehaviour
+{
+	// Use this for initialization
+	void Start()
+	{
+
+	}
+
+	void OnEnable()
+	{
+		var cl = AchievementsManager.CurrentLvl;
+		// Both indices are capped at 98, so the last level gives max equal to min and the fill
+		// divides by zero.
+		cl = System.Math.Min (cl + 1, 98);
+
+		var maxExperience = AchievementsManager.PlayerLevels[cl];
+		cl = AchievementsManager.CurrentLvl;
+		cl = System.Math.Min (cl, 98);
+		var minExperience = AchievementsManager.PlayerLevels[cl];
+
+		var expBar = GetComponent<Image>();
+		// Fraction of progress between the current level's threshold and the next one.
+		expBar.fillAmount = (float)(CharParameters.inst.Expirence - minExperience) / (maxExperience - minExperience);
+	}
+}

@@ -1,0 +1,27 @@
+using UnityEngine;
+
+[RequireComponent(typeof(Rigidbody))]
+public class MolotovBottle : MonoBehaviour {
+    public GameObject firePrefab;
+    private AudioSource audioSource;
+
+	// Use this for initialization
+	void Start () {
+        audioSource = GetComponent<AudioSource>();
+	}
+	
+	// Update is called once per frame
+	void Update () {
+	
+	}
+
+    /// <summary>
+    /// Any collision spawns fire at the bottle's position and removes the bottle.
+    /// </summary>
+    void OnCollisionEnter(Collision other)
+    {
+        Instantiate(firePrefab, transform.position, new Quaternion());
+        audioSource.Play();
+        Destroy(gameObject);
+    }
+}
