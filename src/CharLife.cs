@@ -59,6 +59,7 @@ public class CharLife : MonoBehaviour, IFire {
 
     void Start () {
         transform.SetParent(null);
+        RenewFireResistance();
     }
     
     void OnCollisionEnter (Collision c) {

@@ -75,9 +75,8 @@ public class InventoryQuestItems : MonoBehaviour
 
 		if (index >= 0)
 		{
-			// Only the stored count changes; the label set in AddItem keeps showing the old
-			// number.
 			listItems[index].count = newCount;
+			listItems[index].goItem.GetComponentInChildren<UnityEngine.UI.Text>().text = newCount.ToString();
 		}
 		else
 		{

@@ -53,6 +53,6 @@ public class MusicGenerator : MonoBehaviour {
 	}
 
     public void Set(float temp) {
-        target_temp = temp;
+        cur_temp = target_temp = temp;
     }
 }

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class RagdollHelper : MonoBehaviour
+{
+	// True while the character lies knocked down or dead.
+	public bool ragdolled;
+}

@@ -1,0 +1,67 @@
+// Stand-in for Unity's data-holding components and assets: Animator, AudioSource, Light, Canvas, TextMesh, Renderer,
+// AudioClip, Sprite, Texture2D, and the script attributes.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public class Animator : Behaviour
+    {
+        readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
+
+        public void SetBool(string name, bool value) { bools[name] = value; }
+        public bool GetBool(string name) { return bools.TryGetValue(name, out bool value) && value; }
+        public void SetTrigger(string name) { bools[name] = true; }
+    }
+
+    public class AudioSource : Behaviour
+    {
+        public AudioClip clip;
+        public bool isPlaying { get; private set; }
+        public void Play() { isPlaying = true; }
+        public void Stop() { isPlaying = false; }
+    }
+
+    public class Light : Behaviour
+    {
+        public float intensity = 1;
+    }
+
+    public class Canvas : Behaviour
+    {
+        public int sortingOrder;
+    }
+
+    public class TextMesh : Component
+    {
+        public string text;
+    }
+
+    public class Renderer : Component { }
+
+    public class AudioClip : Object { }
+
+    public class Sprite : Object { }
+
+    public class Texture2D : Object
+    {
+        public Texture2D(int width, int height) { }
+    }
+
+    [AttributeUsage(AttributeTargets.Field)]
+    public class SerializeField : Attribute { }
+
+    [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
+    public class RequireComponent : Attribute
+    {
+        public readonly Type type;
+        public RequireComponent(Type type) { this.type = type; }
+    }
+
+    public class ExecuteInEditMode : Attribute { }
+
+    public class ContextMenu : Attribute
+    {
+        public ContextMenu(string itemName) { }
+    }
+}

@@ -1,0 +1,102 @@
+using UnityEngine;
+using UnityStandardAssets.Characters.ThirdPerson;
+using Xunit;
+
+public class CharacterTests : SceneTest
+{
+    [Theory]
+    [InlineData(true)]
+    [InlineData(false)]
+    public void PedestrianWandersOnlyToPointsOnTheMainTerrain(bool mainTerrain)
+    {
+        Ground(mainTerrain);
+        Live(Player(new Vector3(0, 1, -200)).gameObject);
+        GameObject walker = Live(Character(new Vector3(0, 1, 0), null, typeof(AIChar)));
+        Run(3);
+        Assert.Equal(mainTerrain, walker.transform.position.z > 0.5f);
+    }
+
+    [Fact]
+    public void PedestrianNearAFighterJoinsTheFightAndItPicksTheNearest()
+    {
+        Ground();
+        Live(Player(new Vector3(0, 1, -200)).gameObject);
+        AIChar fighter = Live(Character(new Vector3(0, 1, 0), typeof(Knife), typeof(AIChar))).GetComponent<AIChar>();
+        AIChar near = Live(Character(new Vector3(3, 1, 0), typeof(Knife), typeof(AIChar))).GetComponent<AIChar>();
+        Live(Character(new Vector3(-6, 1, 0), null, typeof(AIChar)));
+        Run(0.1f);
+        fighter.FigthingOn();
+        Run(1.1f);
+        Assert.True(near.Fighting_mode_ai);
+        Assert.Equal(near.transform, fighter.target_for_attake);
+    }
+
+    [Fact]
+    public void MeleeFighterCyclesTheKickHandAndRangedFighterTogglesFiring()
+    {
+        CharParameters player = Player(new Vector3(0, 1, 0));
+        player.GetComponent<CharLife>().lifes = 1000;
+        Live(player.gameObject);
+        AIChar melee = Live(Character(new Vector3(0.8f, 1, 0), typeof(Knife), typeof(AIChar))).GetComponent<AIChar>();
+        GameObject dummy = Character(new Vector3(20, 1, 8));
+        dummy.GetComponent<CharLife>().lifes = 1000;
+        Live(dummy);
+        AIChar ranged = Character(new Vector3(20, 1, 0), typeof(Pistol), typeof(AIChar)).GetComponent<AIChar>();
+        ranged.rangedWeapon = true;
+        ranged.stopDistance = 10;
+        Live(ranged.gameObject);
+        melee.SetAttakedTarged(player.transform);
+        ranged.SetAttakedTarged(dummy.transform);
+        Animator hand = melee.GetComponent<Animator>();
+        Weapon gun = ranged.GetComponent<ThirdPersonCharacter>().currentWeapon;
+        gun.staminaConsuming = 0;
+        int kicks = 0, toggles = 0;
+        bool wasKick = false, wasShooting = false;
+        for (int i = 0; i < 750; i++)
+        {
+            player.GetComponent<Rigidbody>().velocity = Vector3.zero;
+            melee.transform.position = new Vector3(0.8f, 1, 0);
+            PlayerLoop.Frame();
+            if (hand.GetBool("KickHand") && !wasKick) kicks++;
+            if (gun.shooting != wasShooting) toggles++;
+            wasKick = hand.GetBool("KickHand");
+            wasShooting = gun.shooting;
+        }
+        Assert.InRange(kicks, 2, 3);
+        Assert.InRange(toggles, 14, 15);
+        Assert.True(player.clf.lifes < 1000);
+    }
+
+    [Fact]
+    public void FighterWithoutStaminaStandsStill()
+    {
+        Ground();
+        CharParameters player = Player(new Vector3(0, 1, 5));
+        Live(player.gameObject);
+        AIChar fighter = Live(Character(new Vector3(0, 1, 0), typeof(Knife), typeof(AIChar))).GetComponent<AIChar>();
+        fighter.SetAttakedTarged(player.transform);
+        Run(0.1f);
+        ThirdPersonCharacter tpc = fighter.GetComponent<ThirdPersonCharacter>();
+        tpc.staminaRecovery = 0;
+        tpc.staminaParam = 0;
+        Run(1);
+        Assert.Equal(Vector3.zero, fighter.GetComponent<Rigidbody>().velocity);
+        Assert.False(fighter.GetComponent<Animator>().GetBool("KickHand"));
+    }
+
+    [Fact]
+    public void EnemyGoesForThePlayerAndHurtsIt()
+    {
+        Ground();
+        CharParameters player = Player(new Vector3(0, 1, 0));
+        Live(player.gameObject);
+        GameObject enemy = Live(Character(new Vector3(-3, 1, 0), typeof(Knife), typeof(AIChar), typeof(AttakeOnPlayer)));
+        for (int i = 0; i < 300; i++)
+        {
+            player.tpc.Move(Vector3.right * 0.45f, false, false);
+            PlayerLoop.Frame();
+        }
+        Assert.True(enemy.transform.position.x > 5);
+        Assert.True(player.clf.lifes < 100);
+    }
+}
