@@ -100,3 +100,68 @@ public class CharacterTests : SceneTest
         Assert.True(player.clf.lifes < 100);
     }
 }
+
+public class HealthTests : SceneTest
+{
+    [Fact]
+    public void HitTakesLifesAndKnocksDownUntilTheCharacterStandsUp()
+    {
+        RagdollHelper helper = Live(Character(new Vector3(0, 1, 0), null, typeof(RagdollHelper))).GetComponent<RagdollHelper>();
+        Run(0.1f);
+        helper.GetComponent<CharLife>().SetDamage(30);
+        Assert.Equal(70, helper.GetComponent<CharLife>().lifes);
+        Assert.True(helper.ragdolled);
+        Run(4);
+        Assert.False(helper.ragdolled);
+    }
+
+    [Fact]
+    public void EnemyDeathRagdollsDropsMoneyGivesExperienceAndRemovesTheBody()
+    {
+        Menu();
+        CharParameters player = Player(new Vector3(0, 1, -50));
+        Live(player.gameObject);
+        GameObject enemy = Character(new Vector3(0, 1, 0), null, typeof(AIChar), typeof(AttakeOnPlayer), typeof(RagdollHelper));
+        enemy.GetComponent<CharLife>().money = Prefab<Transform>("money", typeof(Renderer));
+        GameObject bone = Make(Vector3.zero, Make(Vector3.zero, enemy.transform, typeof(RagdollEnabler)).transform, typeof(Collider), typeof(Rigidbody));
+        bone.GetComponent<Rigidbody>().isKinematic = true;
+        bone.GetComponent<Collider>().enabled = false;
+        Live(enemy);
+        Run(0.1f);
+        enemy.GetComponent<CharLife>().SetDamage(200);
+        Run(0.1f);
+        Assert.True(enemy.GetComponent<RagdollHelper>().ragdolled);
+        Assert.False(bone.GetComponent<Rigidbody>().isKinematic);
+        Assert.True(bone.GetComponent<Collider>().enabled);
+        Assert.False(enemy.GetComponent<Collider>().enabled);
+        Assert.Null(enemy.GetComponent<AIChar>());
+        Assert.NotNull(Find<Renderer>());
+        Assert.Equal(100, player.Expirence);
+        Assert.Equal(1, Dostizhenia.inst.KilledPeople);
+        Run(10);
+        Assert.True(enemy == null);
+    }
+
+    [Fact]
+    public void PlayerDeathEndsTheGameAndReplayGivesBackItsLifes()
+    {
+        Menu();
+        CharParameters player = Player(new Vector3(0, 1, 0));
+        player.Max_health = 2;
+        Live(player.gameObject);
+        Run(0.1f);
+        player.clf.SetDamage(150);
+        GTADialogWindow dialog = Find<GTADialogWindow>();
+        Assert.Equal("Вы проиграли", dialog.titleText.text);
+        Assert.False(dialog.discardButton.gameObject.activeSelf);
+        Run(4);
+        player.tpc.Move(Vector3.right, false, false);
+        Assert.Equal(Vector3.zero, player.GetComponent<Rigidbody>().velocity);
+        dialog.acceptButton.onClick.Invoke();
+        Assert.Equal(200, player.clf.lifes);
+        Run(3.1f);
+        Assert.Null(Find<GTADialogWindow>());
+        player.tpc.Move(Vector3.right, false, false);
+        Assert.Equal(5, player.GetComponent<Rigidbody>().velocity.x);
+    }
+}

@@ -29,13 +29,13 @@ namespace UnityEngine
             }
             foreach (KeyValuePair<Object, Object> pair in map)
                 if (pair.Key is Component && !(pair.Key is Transform)) Copy(pair.Key, pair.Value, map);
-            copy.SetActive(true);
+            if (source.activeSelf || source.isAsset) copy.SetActive(true);
             return (T)map[original];
         }
 
         static GameObject CopyTree(GameObject source, Transform parent, Dictionary<Object, Object> map)
         {
-            GameObject copy = new GameObject(source.name);
+            GameObject copy = new GameObject(source.name, source.transform.GetType());
             copy.SetActive(false);
             map[source] = copy;
             map[source.transform] = copy.transform;
