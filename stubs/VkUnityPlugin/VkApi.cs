@@ -1,6 +1,7 @@
 // Stand-in for the VK social network's Unity plug-in and, behind it, the VK API server: a small in-memory directory
 // of users that the host fills; Login is a plain sign-in as its first user.
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text.Json;
@@ -41,6 +42,13 @@ namespace com.playGenesis.VkUnityPlugin
 
         public void Call(VKRequest request)
         {
+            StartCoroutine(Reply(request));
+        }
+
+        // The answer comes on the next frame, as a network reply would.
+        IEnumerator Reply(VKRequest request)
+        {
+            yield return null;
             string[] parts = request.url.Split('?');
             Dictionary<string, string> args = parts.Length < 2 ? new Dictionary<string, string>() : parts[1].Split('&')
                 .Select(p => p.Split(new[] { '=' }, 2)).ToDictionary(p => p[0], p => p.Length > 1 ? p[1] : "");
