@@ -9,11 +9,6 @@ namespace UnityEngine
 {
     static class Cloner
     {
-        internal static T Clone<T>(T original, Vector3 position, Quaternion rotation) where T : Object
-        {
-            return Clone(original, (Vector3?)position, rotation);
-        }
-
         internal static T Clone<T>(T original, Vector3? position = null, Quaternion rotation = default(Quaternion)) where T : Object
         {
             if (original is ScriptableObject)
