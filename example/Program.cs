@@ -27,7 +27,7 @@ static class Program
 
     static GameObject Character(string name, Vector3 position, Type weapon, params Type[] types)
     {
-        GameObject go = Make(name, null, position, Vector3.one, types);
+        GameObject go = Make(name, null, position, new Vector3(0.6f, 1, 0.6f), types);
         go.GetComponent<Rigidbody>().mass = 1000;
         GameObject hand = Make(weapon.Name, go.transform, Vector3.zero, Vector3.one, typeof(AudioSource), weapon);
         go.GetComponent<ThirdPersonCharacter>().currentWeapon = hand.GetComponent<Weapon>();

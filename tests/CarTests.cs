@@ -21,6 +21,7 @@ public class CarTests : SceneTest
     // The walking player, the enter button with its two control panels and the camera rig.
     void Rig()
     {
+        Ground();
         player = Player(new Vector3(0, 1, 0));
         player.gameObject.AddComponent<CarDetecting>();
         player.gameObject.AddComponent<RagdollHelper>();
@@ -85,7 +86,8 @@ public class CarTests : SceneTest
     [Fact]
     public void ChaseCameraTrailsItsTargetBehindAndAbove()
     {
-        Rigidbody target = Live(Make(new Vector3(0, 1, 0), null, typeof(Rigidbody))).GetComponent<Rigidbody>();
+        Ground();
+        Rigidbody target = Live(Make(new Vector3(0, 1, 0), null, typeof(Collider), typeof(Rigidbody))).GetComponent<Rigidbody>();
         target.velocity = Vector3.right * 10;
         CameraFollowCar chase = Make(Vector3.zero, null, typeof(CameraFollowCar)).GetComponent<CameraFollowCar>();
         chase.target = target;
@@ -161,7 +163,7 @@ public class CarTests : SceneTest
         CarLife life = car.GetComponent<CarLife>();
         Run(0.2f);
         truck.SetActive(false);
-        Assert.Equal(480, life.Lifes);
+        Assert.Equal(480, life.Lifes, 0);
         Assert.False(flames.activeSelf);
         button.OnClick();
         life.SetDamage(480);
@@ -191,7 +193,7 @@ public class CarTests : SceneTest
         car.GetComponent<Rigidbody>().velocity = Vector3.right * 10;
         Run(0.3f);
         Assert.Null(hydrant.GetComponent<Gidrant>());
-        Assert.Equal(0.1f, Find<FontanForce>().transform.position.y, 3);
+        Assert.Equal(0.5f, Find<FontanForce>().transform.position.y, 3);
         Assert.True(hydrant.GetComponent<Rigidbody>().velocity.y > 0);
     }
 

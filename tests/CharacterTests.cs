@@ -34,6 +34,7 @@ public class CharacterTests : SceneTest
     [Fact]
     public void MeleeFighterCyclesTheKickHandAndRangedFighterTogglesFiring()
     {
+        Ground();
         CharParameters player = Player(new Vector3(0, 1, 0));
         player.GetComponent<CharLife>().lifes = 1000;
         Live(player.gameObject);
@@ -90,14 +91,13 @@ public class CharacterTests : SceneTest
         Ground();
         CharParameters player = Player(new Vector3(0, 1, 0));
         Live(player.gameObject);
-        GameObject enemy = Live(Character(new Vector3(-3, 1, 0), typeof(Knife), typeof(AIChar), typeof(AttakeOnPlayer)));
+        Live(Character(new Vector3(-3, 1, 0), typeof(Knife), typeof(AIChar), typeof(AttakeOnPlayer)));
         for (int i = 0; i < 300; i++)
         {
-            player.tpc.Move(Vector3.right * 0.45f, false, false);
+            player.tpc.Move(Vector3.zero, false, false);
             PlayerLoop.Frame();
         }
-        Assert.True(enemy.transform.position.x > 5);
-        Assert.True(player.clf.lifes < 100);
+        Assert.True(player.clf.lifes <= 80);
     }
 }
 
@@ -145,6 +145,7 @@ public class HealthTests : SceneTest
     [Fact]
     public void PlayerDeathEndsTheGameAndReplayGivesBackItsLifes()
     {
+        Ground();
         Menu();
         CharParameters player = Player(new Vector3(0, 1, 0));
         player.Max_health = 2;

@@ -93,6 +93,7 @@ public class QuestTests : SceneTest
     [Fact]
     public void HoldingTheZoneCompletesTheQuestWithGoldExperienceAndTheComic()
     {
+        Ground();
         GameMenu menu = Menu();
         menu.userPanel = Live(Make(Vector3.zero, null));
         GameObject comic = new GameObject("comic", typeof(RectTransform));

@@ -6,12 +6,13 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-// Builds what a scene and its prefabs would hold; every test starts from an empty scene.
+// Builds what a scene and its prefabs would hold; every test starts from an empty scene and one random seed.
 public abstract class SceneTest
 {
     protected SceneTest()
     {
         PlayerLoop.Reset();
+        UnityEngine.Random.InitState(1);
     }
 
     // A root is built inactive: Live wakes it once it is whole, as a scene load does.
@@ -38,19 +39,21 @@ public abstract class SceneTest
         return go.GetComponent<T>();
     }
 
+    // A plane at height 0.5, where a unit box at height 1 stands.
     protected static GameObject Ground(bool mainTerrain = true)
     {
-        GameObject ground = Make(Vector3.zero, null, typeof(Collider));
-        ground.transform.localScale = new Vector3(400, 0.2f, 400);
+        GameObject ground = Make(new Vector3(0, 0.5f, 0), null, typeof(Collider));
+        ground.transform.localScale = new Vector3(400, 0, 400);
         if (mainTerrain) ground.AddComponent<MainTerrain>();
         return Live(ground);
     }
 
-    // A character stands at height 1 in a unit box; its weapon is in the hand at its centre.
+    // A character stands at height 1 (on the ground) in a box 0.6 wide; its weapon is in the hand at its centre.
     protected static GameObject Character(Vector3 position, Type weapon = null, params Type[] types)
     {
         GameObject go = Make(position, null, typeof(Collider), typeof(Rigidbody), typeof(Animator), typeof(Inventory), typeof(CharLife), typeof(ThirdPersonCharacter));
         foreach (Type t in types) go.AddComponent(t);
+        go.transform.localScale = new Vector3(0.6f, 1, 0.6f);
         go.GetComponent<Rigidbody>().mass = 1000;
         go.GetComponent<CharLife>().lifes = 100;
         if (weapon == null) return go;

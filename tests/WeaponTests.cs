@@ -32,6 +32,7 @@ public class WeaponTests : SceneTest
     [Fact]
     public void GunFiresRoundsReloadsFromTheStockAndStopsWhenItIsEmpty()
     {
+        Ground();
         CharParameters player = Player(new Vector3(0, 1, 0), typeof(Pistol));
         player.InventarPatronsPistol = 7;
         player.GetComponent<ThirdPersonCharacter>().currentWeapon.weaponID = Weapon.WeaponID.pistol;
@@ -58,6 +59,7 @@ public class WeaponTests : SceneTest
     [Fact]
     public void RocketExplosionHurtsCharactersByDistanceAndCarsFourTimesThat()
     {
+        Ground();
         CharParameters player = Player(new Vector3(0, 1, 0), typeof(RocketGun));
         RocketGun gun = (RocketGun)player.GetComponent<ThirdPersonCharacter>().currentWeapon;
         ExplosionDamage explosion = Prefab<ExplosionDamage>("explosion", typeof(ExplosionDamage));
@@ -70,40 +72,42 @@ public class WeaponTests : SceneTest
         Run(0.1f);
         gun.WeaponAmmo = 1;
         player.tpc.Attake(1);
-        Assert.Equal(800, target.lifes, 1);
-        Assert.Equal(500 - 400 / 2.0616f, car.Lifes, 1);
+        Assert.Equal(1000 - 100 / 0.3f, target.lifes, 1);
+        Assert.Equal(500 - 400 / 2.0224f, car.Lifes, 1);
         Assert.Equal(0, gun.WeaponAmmo);
     }
 
     [Fact]
     public void ThrownBottleBreaksIntoFireThatWearsDownResistanceHurtsSpreadsOnceAndDies()
     {
+        Ground();
         CharParameters player = Player(new Vector3(0, 1, 0), typeof(MolotovCocktail));
         player.InventarMolotov = 1;
         MolotovCocktail molotov = (MolotovCocktail)player.GetComponent<ThirdPersonCharacter>().currentWeapon;
         molotov.weaponID = Weapon.WeaponID.molotov;
         molotov.transform.localPosition = new Vector3(0, 0, 0.6f);
         molotov.itemMesh = Make(Vector3.zero, molotov.transform).gameObject;
-        molotov.missileDirection = new Vector3(1, 0, 0);
-        molotov.missileVelocityMagnitude = 10;
+        molotov.missileDirection = new Vector3(1, 0.5f, 0);
+        molotov.missileVelocityMagnitude = 5;
         molotov.throwingTimeOffset = 0.1f;
         MolotovBottle bottle = Prefab<MolotovBottle>("bottle", typeof(Collider), typeof(AudioSource), typeof(MolotovBottle));
         bottle.transform.localScale = Vector3.one * 0.2f;
         Fire fire = Prefab<Fire>("fire", typeof(Collider), typeof(Fire));
         fire.GetComponent<Collider>().isTrigger = true;
+        fire.GetComponent<Rigidbody>().isKinematic = true;
         fire.damage = 1;
         fire.lifeTime = 3;
         bottle.firePrefab = fire.gameObject;
         molotov.itemPrefab = bottle.gameObject;
         Live(player.gameObject);
-        GameObject target = Target(new Vector3(0, 1, 3));
+        GameObject target = Target(new Vector3(0.6f, 1, 4));
         CharLife life = target.GetComponent<CharLife>();
         Run(0.1f);
         player.tpc.Attake();
-        Run(0.6f);
+        Run(0.9f);
         Assert.Equal(0, player.InventarMolotov);
         Assert.Null(Find<MolotovBottle>());
-        Assert.Single(Object.FindObjectsOfType<Fire>());
+        Assert.True(Assert.Single(Object.FindObjectsOfType<Fire>()).transform.position.z > 3);
         Assert.Equal(1000, life.lifes);
         Assert.InRange(life.FireResistance, 1, 49);
         Run(1);
@@ -116,11 +120,12 @@ public class WeaponTests : SceneTest
     [Fact]
     public void EnemyGunsFireWhileTheHandIsRaisedAndTheShotgunUsesTheStock()
     {
+        Ground();
         CharParameters player = Player(new Vector3(0, 1, -20));
         player.InventarPatronsShotgun = 1;
         Live(player.gameObject);
         Text patrons = Live(Make(Vector3.zero, null, typeof(Text), typeof(PatronsText))).GetComponent<Text>();
-        CharLife[] targets = { Target(new Vector3(0, 1, 5)).GetComponent<CharLife>(), Target(new Vector3(3, 1, 5)).GetComponent<CharLife>() };
+        CharLife[] targets = { Target(new Vector3(0, 1, 5)).GetComponent<CharLife>(), Target(new Vector3(3, 1, 3)).GetComponent<CharLife>() };
         ThirdPersonCharacter[] shooters = new ThirdPersonCharacter[2];
         System.Type[] guns = { typeof(EnemyPistol), typeof(ShotGunController) };
         for (int i = 0; i < 2; i++)

@@ -109,5 +109,6 @@ public class WorldTests : SceneTest
         Assert.InRange(dim, 1.5f, 1.9f);
         Assert.InRange(bright, 1.6f, 2);
         Assert.Equal(new Vector3(1, 2, 3), pinned.localPosition);
+        Assert.Equal(0.94f, spine.forward.y, 2);
     }
 }

@@ -8,10 +8,24 @@ namespace UnityEngine
     public class Animator : Behaviour
     {
         readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
+        readonly Dictionary<Transform, Quaternion> pose = new Dictionary<Transform, Quaternion>();
 
         public void SetBool(string name, bool value) { bools[name] = value; }
         public bool GetBool(string name) { return bools.TryGetValue(name, out bool value) && value; }
         public void SetTrigger(string name) { bools[name] = true; }
+
+        void Start()
+        {
+            foreach (Transform t in GetComponentsInChildren<Transform>())
+                if (t != transform) pose[t] = t.localRotation;
+        }
+
+        // As a playing animation does each frame, the transforms under it take their pose again.
+        internal void WritePose()
+        {
+            foreach (KeyValuePair<Transform, Quaternion> bone in pose)
+                if (bone.Key) bone.Key.localRotation = bone.Value;
+        }
     }
 
     public class AudioSource : Behaviour

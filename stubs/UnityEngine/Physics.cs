@@ -1,4 +1,5 @@
-// Stand-in for Unity's physics: box colliders, bodies moved by their velocity, raycasts, overlaps and contact messages.
+// Stand-in for Unity's physics: box colliders, bodies moved by gravity and their velocity and pushed out of each other,
+// raycasts, overlaps and contact messages.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -14,9 +15,10 @@ namespace UnityEngine
         internal Vector3 Min { get { return transform.position - transform.lossyScale / 2; } }
         internal Vector3 Max { get { return transform.position + transform.lossyScale / 2; } }
 
-        internal bool Holds(Vector3 p)
+        // Inside the box grown by slack (shrunk by a negative one).
+        internal bool Holds(Vector3 p, float slack)
         {
-            Vector3 min = Min, max = Max;
+            Vector3 min = Min - Vector3.one * slack, max = Max + Vector3.one * slack;
             return p.x > min.x && p.x < max.x && p.y > min.y && p.y < max.y && p.z > min.z && p.z < max.z;
         }
     }
@@ -28,6 +30,10 @@ namespace UnityEngine
         public Vector3 velocity;
         public float mass = 1;
         public bool isKinematic;
+        public bool useGravity = true;
+
+        // A body on an unbroken FixedJoint stays put, as a static one.
+        internal bool Moves { get { return !isKinematic && GetComponent<FixedJoint>() == null; } }
 
         public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force)
         {
@@ -70,6 +76,7 @@ namespace UnityEngine
 
     public static class Physics
     {
+        internal const float Slack = 1e-4f;
         internal static HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
 
         static List<Collider> Colliders()
@@ -89,7 +96,8 @@ namespace UnityEngine
             Vector3 dir = direction.normalized;
             foreach (Collider c in Colliders())
             {
-                if (c.Holds(origin)) continue;
+                // A ray that starts inside a box, or on its surface and does not go into it, does not hit it.
+                if (c.Holds(origin, -Slack) || (c.Holds(origin, Slack) && !c.Holds(origin + dir * 2 * Slack, -Slack / 2))) continue;
                 float near = 0, far = maxDistance;
                 float[] o = { origin.x, origin.y, origin.z }, d = { dir.x, dir.y, dir.z };
                 Vector3 cmin = c.Min, cmax = c.Max;
@@ -121,16 +129,22 @@ namespace UnityEngine
             }).ToArray();
         }
 
-        static bool Overlap(Collider a, Collider b)
+        // Boxes within slack of each other touch.
+        static bool Overlap(Collider a, Collider b, float slack)
         {
             Vector3 amin = a.Min, amax = a.Max, bmin = b.Min, bmax = b.Max;
-            return amin.x < bmax.x && bmin.x < amax.x && amin.y < bmax.y && bmin.y < amax.y && amin.z < bmax.z && bmin.z < amax.z;
+            return amin.x < bmax.x + slack && bmin.x < amax.x + slack && amin.y < bmax.y + slack && bmin.y < amax.y + slack
+                && amin.z < bmax.z + slack && bmin.z < amax.z + slack;
         }
 
         internal static void Step()
         {
             foreach (Rigidbody body in Object.FindObjectsOfType<Rigidbody>())
-                if (!body.isKinematic) body.transform.position += body.velocity * Time.fixedDeltaTime;
+                if (body.Moves)
+                {
+                    if (body.useGravity) body.velocity += Vector3.down * 9.81f * Time.fixedDeltaTime;
+                    body.transform.position += body.velocity * Time.fixedDeltaTime;
+                }
             List<Collider> all = Colliders();
             HashSet<(Collider, Collider)> now = new HashSet<(Collider, Collider)>();
             for (int i = 0; i < all.Count; i++)
@@ -138,10 +152,11 @@ namespace UnityEngine
                 {
                     Collider a = all[i], b = all[j];
                     Rigidbody ra = a.attachedRigidbody, rb = b.attachedRigidbody;
-                    if ((ra == null && rb == null) || ra == rb || !Overlap(a, b)) continue;
+                    bool trigger = a.isTrigger || b.isTrigger;
+                    if ((ra == null && rb == null) || ra == rb || !Overlap(a, b, trigger ? 0 : Slack)) continue;
                     now.Add((a, b));
                     bool first = !touching.Contains((a, b));
-                    if (a.isTrigger || b.isTrigger)
+                    if (trigger)
                     {
                         if (first) Trigger("OnTriggerEnter", a, b);
                         Trigger("OnTriggerStay", a, b);
@@ -153,10 +168,50 @@ namespace UnityEngine
                         Collide(b, a, point);
                     }
                 }
+            foreach ((Collider a, Collider b) in now)
+                if (a && b && a.enabled && b.enabled && !a.isTrigger && !b.isTrigger) PushApart(a, b);
             foreach ((Collider a, Collider b) in touching)
                 if (!now.Contains((a, b)) && a && b && a.enabled && b.enabled) Trigger("OnTriggerExit", a, b);
             touching = now;
         }
+
+        // Moves the bodies apart along the axis of least overlap, sharing the move by mass; along that axis a body
+        // loses the velocity it had into the other, and two moving bodies go on together.
+        static void PushApart(Collider a, Collider b)
+        {
+            Rigidbody ra = a.attachedRigidbody, rb = b.attachedRigidbody;
+            float ma = ra != null && ra.Moves ? ra.mass : 0, mb = rb != null && rb.Moves ? rb.mass : 0;
+            if (ma + mb == 0) return;
+            float[] amin = Axes(a.Min), amax = Axes(a.Max), bmin = Axes(b.Min), bmax = Axes(b.Max);
+            int axis = 0;
+            float depth = float.PositiveInfinity, sign = 1;
+            for (int i = 0; i < 3; i++)
+            {
+                float up = bmax[i] - amin[i], down = amax[i] - bmin[i];
+                if (Math.Min(up, down) < depth)
+                {
+                    depth = Math.Min(up, down);
+                    axis = i;
+                    sign = up < down ? 1 : -1;
+                }
+            }
+            if (depth <= 0) return;
+            Vector3 n = new Vector3(axis == 0 ? sign : 0, axis == 1 ? sign : 0, axis == 2 ? sign : 0);
+            float va = ma > 0 ? Vector3.Dot(ra.velocity, n) : 0, vb = mb > 0 ? Vector3.Dot(rb.velocity, n) : 0;
+            float together = ma > 0 && mb > 0 ? (ma * va + mb * vb) / (ma + mb) : 0;
+            if (ma > 0)
+            {
+                ra.transform.position += n * depth * (mb > 0 ? mb / (ma + mb) : 1);
+                if (va < vb) ra.velocity += n * (together - va);
+            }
+            if (mb > 0)
+            {
+                rb.transform.position -= n * depth * (ma > 0 ? ma / (ma + mb) : 1);
+                if (va < vb) rb.velocity += n * (together - vb);
+            }
+        }
+
+        static float[] Axes(Vector3 v) { return new[] { v.x, v.y, v.z }; }
 
         static void Trigger(string message, Collider a, Collider b)
         {

@@ -53,6 +53,7 @@ namespace UnityEngine
             foreach (MonoBehaviour m in scene.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<MonoBehaviour>()).ToList())
                 foreach (IEnumerator routine in m.coroutines.ToList())
                     if (!waits.TryGetValue(routine, out float due) || due <= Time.time) Step(m, routine);
+            foreach (Animator a in Behaviours().OfType<Animator>()) a.WritePose();
             foreach (Behaviour b in Behaviours()) Call(b, "LateUpdate");
             foreach (KeyValuePair<float, Object> d in destroys.Where(d => d.Key <= Time.time).ToList())
             {
