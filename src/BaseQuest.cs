@@ -13,6 +13,7 @@ public class BaseQuest : MonoBehaviour {
 
 	public float time = 100.0f;
 	float startTime;
+	bool ended;
 
 	void Start () {
 		// A quest that starts with time zero or less is untimed and never expires.
@@ -33,6 +34,10 @@ public class BaseQuest : MonoBehaviour {
 
 
 	public void Completed(bool vol){
+		// A quest ends once, though it is destroyed only at the end of the frame.
+		if (ended)
+			return;
+		ended = true;
 		GTAQuestSystem.inst.QuestCompletedInter (vol);
 		// Destroy is deferred to the end of the frame, so the rewards below still run.
 		Destroy (gameObject);

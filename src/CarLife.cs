@@ -26,7 +26,7 @@ public class CarLife : MonoBehaviour {
         if (pozhar) {
             destroy_time -= Time.deltaTime;
             // The player is ejected during the last second before the car is destroyed.
-            if(destroy_time < 1 && GetComponent<UnityStandardAssets.Vehicles.Car.CarUserControl>() && GetComponent<UnityStandardAssets.Vehicles.Car.CarUserControl>().enabled) {
+            if(destroy_time < 1 && RCC_Camera.Instance && RCC_Camera.Instance.enabled && CarEnterBtn.inst.GetTargetCar() == transform) {
                 //если машинка под управлением игрока, то выбрасываем тот его из этой машинки
                 CarEnterBtn.inst.OnClick();
             }

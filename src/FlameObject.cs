@@ -48,7 +48,7 @@ public class FlameObject : MonoBehaviour, IFire {
 
     /// <summary>
     /// Damage wears down fireResistance first. Health drops only once resistance is zero or below,
-    /// and every such hit reports the parent quest completed.
+    /// and such a hit completes the parent quest (once: later calls do nothing).
     /// </summary>
     public void DealFireDamage(float damage)
     {

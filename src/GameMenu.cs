@@ -14,18 +14,24 @@ public class GameMenu : MonoBehaviour
 
     public event System.Action OnReplaySuccess;
 
+    GTADialogWindow endDialog;
+
     void Awake()
     {
         Instance = this;
     }
 
     /// <summary>
-    /// Shows the end of the game; accepting the dialog replays.
+    /// Pauses the game and shows its end once; accepting the dialog lifts the pause and replays.
     /// </summary>
     public void OnEnd(bool win, int gold, int xp, WinnerPrize prize)
     {
-        GTADialogWindow.Show(XLocalization.Get(win ? "GameMenu_win" : "GameMenu_lose"), XLocalization.Get("GameMenu_replay"), gold, xp, () =>
+        if (endDialog)
+            return;
+        AppInfo.Instance.Pause = true;
+        endDialog = GTADialogWindow.Show(XLocalization.Get(win ? "GameMenu_win" : "GameMenu_lose"), XLocalization.Get("GameMenu_replay"), gold, xp, () =>
         {
+            AppInfo.Instance.Pause = false;
             if (OnReplaySuccess != null)
                 OnReplaySuccess();
         });

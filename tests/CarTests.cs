@@ -1,7 +1,6 @@
 using System.Reflection;
 using UnityEngine;
 using UnityStandardAssets.Effects;
-using UnityStandardAssets.Vehicles.Car;
 using Xunit;
 
 public class CarTests : SceneTest
@@ -153,29 +152,34 @@ public class CarTests : SceneTest
     public void CollisionsDamageTheCarWhichBurnsExplodesAndEjectsThePlayer()
     {
         Rig();
-        GameObject car = Car(new Vector3(1.5f, 1, 0), typeof(CarUserControl), typeof(RCC_CarControllerV3));
+        GameObject left = Live(Car(new Vector3(-1.5f, 1, 0), typeof(RCC_CarControllerV3)));
+        Run(0.1f);
+        button.OnClick();
+        button.OnClick();
+        left.GetComponent<CarLife>().SetDamage(500);
+        player.transform.position = new Vector3(20, 1, 0);
+        GameObject car = Car(new Vector3(21.5f, 1, 0), typeof(RCC_CarControllerV3));
         GameObject flames = Make(Vector3.zero, car.transform, typeof(ParticleSystemMultiplier));
         car.GetComponent<CarLife>().vzriv = Prefab<Transform>("boom", typeof(Light));
         Live(car);
-        GameObject truck = Live(Make(new Vector3(1.5f, 1, 3), null, typeof(Collider), typeof(Rigidbody)));
-        truck.GetComponent<Rigidbody>().mass = 1000;
-        truck.GetComponent<Rigidbody>().velocity = Vector3.forward * -20;
-        CarLife life = car.GetComponent<CarLife>();
-        Run(0.2f);
-        truck.SetActive(false);
-        Assert.Equal(480, life.Lifes, 0);
-        Assert.False(flames.activeSelf);
+        Run(1);
         button.OnClick();
-        life.SetDamage(480);
-        Assert.True(flames.activeSelf);
+        int outs = 0;
+        button.OnGetOutTheCar.AddListener((c, l) => outs++);
+        Assert.False(flames.activeSelf);
+        GameObject truck = Live(Make(new Vector3(21.5f, 1, 3), null, typeof(Collider), typeof(Rigidbody)));
+        truck.GetComponent<Rigidbody>().mass = 25000;
+        truck.GetComponent<Rigidbody>().velocity = Vector3.forward * -20;
         float start = Time.time, ejected = 0;
+        Run(0.2f);
+        Assert.True(flames.activeSelf);
         while (car != null && Time.time < start + 11)
         {
             PlayerLoop.Frame();
             if (ejected == 0 && player.gameObject.activeSelf) ejected = Time.time - start;
         }
         Assert.InRange(ejected, 9, 10);
-        Assert.True(car == null);
+        Assert.True(car == null && player.gameObject.activeSelf && outs == 1);
         Assert.NotNull(Find<Light>());
     }
 

@@ -151,10 +151,14 @@ public class HealthTests : SceneTest
         player.Max_health = 2;
         Live(player.gameObject);
         Run(0.1f);
-        player.clf.SetDamage(150);
-        GTADialogWindow dialog = Find<GTADialogWindow>();
+        for (int i = 0; i < 3; i++)
+        {
+            player.clf.SetDamage(150);
+            PlayerLoop.Frame();
+        }
+        GTADialogWindow dialog = Assert.Single(Object.FindObjectsOfType<GTADialogWindow>());
         Assert.Equal("Вы проиграли", dialog.titleText.text);
-        Assert.False(dialog.discardButton.gameObject.activeSelf);
+        Assert.True(AppInfo.Instance.Pause && !dialog.discardButton.gameObject.activeSelf);
         Run(4);
         player.tpc.Move(Vector3.right, false, false);
         Assert.Equal(Vector3.zero, player.GetComponent<Rigidbody>().velocity);

@@ -134,12 +134,15 @@ public class QuestTests : SceneTest
         Menu();
         Live(Player(Vector3.zero).gameObject);
         BaseQuest quest = Quest(0);
+        quest.gold = 50;
         FlameObject flame = Make(Vector3.zero, quest.transform, typeof(FlameObject)).GetComponent<FlameObject>();
         GameObject marked = Live(Make(Vector3.zero, null, typeof(IsQuestCompleteThenDestroyGO)));
         Live(quest.gameObject);
         Run(0.1f);
         flame.DealFireDamage(1);
+        flame.DealFireDamage(1);
         Assert.True(result);
+        Assert.Equal(50, CharParameters.inst.Money);
         Run(0.1f);
         Assert.True(marked == null && flame == null);
     }

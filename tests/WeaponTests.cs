@@ -51,9 +51,15 @@ public class WeaponTests : SceneTest
         Assert.Equal(0, player.InventarPatronsPistol);
         Assert.True(gun.reloading);
         Assert.True(player.tpc.staminaParam < 0.6f);
-        player.InventarPatronsPistol = 10;
+        player.Money = 100;
+        GameObject shop = Make(Vector3.zero, null, typeof(Button), typeof(Image), typeof(ShopBuyKnife));
+        shop.GetComponent<ShopBuyKnife>().tovarName = "ammo_gun_10";
+        Live(shop).GetComponent<Button>().onClick.Invoke();
         Run(1);
         Assert.Equal(930, target.lifes);
+        player.tpc.Attake();
+        Run(1);
+        Assert.True(target.lifes < 930 && player.InventarPatronsPistol < 10);
     }
 
     [Fact]

@@ -1,4 +1,4 @@
-// Stand-in for Unity Standard Assets: the player's input, the particle multiplier and the car's user control, all empty.
+// Stand-in for Unity Standard Assets: the player's input and the particle multiplier, both empty.
 using UnityEngine;
 
 namespace UnityStandardAssets.Characters.ThirdPerson
@@ -9,9 +9,4 @@ namespace UnityStandardAssets.Characters.ThirdPerson
 namespace UnityStandardAssets.Effects
 {
     public class ParticleSystemMultiplier : MonoBehaviour { }
-}
-
-namespace UnityStandardAssets.Vehicles.Car
-{
-    public class CarUserControl : MonoBehaviour { }
 }

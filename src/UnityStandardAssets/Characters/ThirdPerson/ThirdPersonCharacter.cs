@@ -75,8 +75,12 @@ namespace UnityStandardAssets.Characters.ThirdPerson
 				currentWeapon.SingleAttack(Strength);
 		}
 
+		/// <summary>
+		/// A new attack clears reloading, so a weapon whose stock ran dry reloads once there is ammo again.
+		/// </summary>
 		public void Attake()
 		{
+			currentWeapon.reloading = false;
 			currentWeapon.StartAttack(Strength);
 		}
 
