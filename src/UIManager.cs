@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// The canvases of the open windows, the last one on top.
+/// The canvases of the open windows, the last one on top unless another active canvas stands in front of it.
 /// </summary>
 public static class UIManager
 {
@@ -27,6 +27,11 @@ public static class UIManager
     public static bool isTopWindow(Canvas canvas)
     {
         windows.RemoveAll(c => c == null);
-        return windows.Count > 0 && windows[windows.Count - 1] == canvas;
+        if (windows.Count == 0 || windows[windows.Count - 1] != canvas)
+            return false;
+        foreach (Canvas c in Object.FindObjectsOfType<Canvas>())
+            if (c.sortingOrder > canvas.sortingOrder)
+                return false;
+        return true;
     }
 }

@@ -133,6 +133,7 @@ public class VkIntegrationUI : MonoBehaviour
         logoutWindow.gameObject.SetActive(false);
         UIManager.Remove(canvas);
         ChangeState(VkIntegrationUI.VkIntegrationUIState.NOVIS);
+        AppInfo.Instance.Pause = false;
     }
 
     public void ShowLogoutWindow()

@@ -56,9 +56,16 @@ public class UiTests : SceneTest
         Run(0.1f);
         Assert.Equal(VkIntegrationUI.VkIntegrationUIState.MAIN, popup.state);
         dialog.acceptButton.onClick.Invoke();
+        second.gameObject.SetActive(false);
+        second.gameObject.SetActive(true);
+        Input.Press(KeyCode.Escape);
+        Run(0.1f);
+        Assert.Equal(VkIntegrationUI.VkIntegrationUIState.MAIN, popup.state);
+        second.gameObject.SetActive(false);
         Input.Press(KeyCode.Escape);
         Run(0.1f);
         Assert.Equal(VkIntegrationUI.VkIntegrationUIState.NOVIS, popup.state);
+        Assert.Equal(1, Time.timeScale);
     }
 
     [Fact]
@@ -194,6 +201,8 @@ public class UiTests : SceneTest
             vk.AddUser(new VKUser { id = id, first_name = "Имя" + id, last_name = "Фамилия", photo_200 = "photo" + id }, id == 1 ? new long[] { 2, 3, 4, 5, 6 } : new long[0]);
         VkIntegration settings = ScriptableObject.CreateInstance<VkIntegration>();
         settings.IdGroupGame = "111";
+        settings.IdGroupPlatform = "222";
+        vk.AddGroup("222");
         settings.TextInvite = "VK_invite_text";
         Resources.Add("VkIntegration", settings);
         VkJoinGroupWindow join = Prefab<VkJoinGroupWindow>("VkJoinGroupWindow", typeof(VkJoinGroupWindow));
@@ -238,12 +247,14 @@ public class UiTests : SceneTest
         Console.SetOut(log);
         controller.JoinPlatformGroup();
         Find<VkJoinGroupWindow>().joinButton.onClick.Invoke();
+        controller.JoinGroupById("0");
         controller.Invite("3");
         controller.Invite();
         Run(0.1f);
         Console.SetOut(console);
         Assert.Null(Find<VkJoinGroupWindow>());
-        Assert.Equal(new[] { "{\"response\":1}", "{\"response\":1}", "Unknown method or user: apps.sendRequest?user_id=1234567&text='Присоединяйся ко мне в игре!'&type=invite" },
+        Assert.Equal(new[] { "{\"response\":1}", "{\"error\":{\"error_msg\":\"Unknown method, user or group: groups.join?group_id=0\"}}", "{\"response\":1}",
+            "Unknown method, user or group: apps.sendRequest?user_id=1234567&text='Присоединяйся ко мне в игре!'&type=invite" },
             log.ToString().Trim().Split(Environment.NewLine));
 
         ui.LogoutAndShowLoginWindow();

@@ -1,5 +1,5 @@
 // Stand-in for the VK social network's Unity plug-in and, behind it, the VK API server: a small in-memory directory
-// of users that the host fills; Login is a plain sign-in as its first user.
+// of users and groups that the host fills; Login is a plain sign-in as its first user.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -17,6 +17,7 @@ namespace com.playGenesis.VkUnityPlugin
 
         readonly List<VKUser> users = new List<VKUser>();
         readonly Dictionary<long, long[]> friendIds = new Dictionary<long, long[]>();
+        readonly List<string> groups = new List<string>();
         int lastRequestId;
 
         public event Action LoggedIn;
@@ -31,6 +32,9 @@ namespace com.playGenesis.VkUnityPlugin
             users.Add(user);
             friendIds[user.id] = friends;
         }
+
+        // Host side: a group that users can join.
+        public void AddGroup(string id) { groups.Add(id); }
 
         public void Login()
         {
@@ -55,7 +59,7 @@ namespace com.playGenesis.VkUnityPlugin
             object response = Answer(parts[0], args);
             if (response == null)
             {
-                string message = "Unknown method or user: " + request.url;
+                string message = "Unknown method, user or group: " + request.url;
                 request.error = new VKError { error_msg = message, fullJson = JsonSerializer.Serialize(new { error = new { error_msg = message } }) };
             }
             else
@@ -77,7 +81,7 @@ namespace com.playGenesis.VkUnityPlugin
                     int count = args.ContainsKey("count") ? int.Parse(args["count"]) : ids.Length;
                     return new { count = ids.Length, items = ids.Take(count).Select(id => Find(id.ToString())) };
                 case "groups.join":
-                    return 1;
+                    return groups.Contains(args["group_id"]) ? (object)1 : null;
                 case "apps.sendRequest":
                     return FindUser(args["user_id"]) == null ? null : (object)++lastRequestId;
             }
