@@ -1,5 +1,5 @@
-// Stand-in for Unity's data-holding components and assets: Animator, AudioSource, Light, Canvas, TextMesh, Renderer,
-// AudioClip, Sprite, Texture2D, and the script attributes.
+// Stand-in for Unity's data-holding components and assets: Animator (which also keeps its pose), AudioSource, Light,
+// Canvas, TextMesh, Renderer, AudioClip, Sprite, Texture2D, and the script attributes.
 using System;
 using System.Collections.Generic;
 
