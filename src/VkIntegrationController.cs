@@ -253,6 +253,7 @@ public class VkIntegrationController : MonoBehaviour
 
     public void Back()
     {   
+        AppInfo.Instance.Pause = false;
         Application.LoadLevel("StarterScene");
     }
 }

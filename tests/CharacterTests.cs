@@ -89,11 +89,12 @@ public class CharacterTests : SceneTest
     public void EnemyGoesForThePlayerAndHurtsIt()
     {
         Ground();
-        CharParameters player = Player(new Vector3(0, 1, 0));
+        CharParameters player = Player(new Vector3(0, 2, 0));
         Live(player.gameObject);
         Live(Character(new Vector3(-3, 1, 0), typeof(Knife), typeof(AIChar), typeof(AttakeOnPlayer)));
         for (int i = 0; i < 300; i++)
         {
+            if (i == 50) Assert.Equal(1, player.transform.position.y, 2);
             player.tpc.Move(Vector3.zero, false, false);
             PlayerLoop.Frame();
         }

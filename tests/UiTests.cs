@@ -262,5 +262,6 @@ public class UiTests : SceneTest
         Assert.False(controller.IsUserLoggedIn());
         controller.Back();
         Assert.Equal("StarterScene", Application.loadedLevelName);
+        Assert.Equal(1, Time.timeScale);
     }
 }

@@ -61,8 +61,8 @@ namespace UnityStandardAssets.Characters.ThirdPerson
 				return;
 			if (move.x != 0 || move.z != 0)
 				transform.rotation = Quaternion.LookRotation(new Vector3(move.x, 0, move.z));
-			// The character walks on the ground: its velocity is the horizontal move.
-			body.velocity = new Vector3(move.x, 0, move.z) * runSpeed * (player ? player.Max_speed : 1);
+			// The move sets the horizontal velocity; the vertical one stays the body's own, so gravity acts.
+			body.velocity = new Vector3(move.x, 0, move.z) * runSpeed * (player ? player.Max_speed : 1) + Vector3.up * body.velocity.y;
 		}
 
 		/// <summary>
