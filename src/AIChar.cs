@@ -146,6 +146,7 @@ public class AIChar : MonoBehaviour
 	            {
 	                character.Attake(0);
 	                timeBetweenAtacke += (float)interval;
+	                if (timeBetweenAtacke > 0) timeBetweenAtacke = 3;
 	            }
 			}
 			else

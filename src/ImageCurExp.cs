@@ -12,13 +12,12 @@ public class ImageCurExp : MonoBehaviour
 	void OnEnable()
 	{
 		var cl = AchievementsManager.CurrentLvl;
-		// Both indices are capped at 98, so the last level gives max equal to min and the fill
-		// divides by zero.
+		// The next level is capped at 98 and the current one at 97, so the last level shows a full bar.
 		cl = System.Math.Min (cl + 1, 98);
 
 		var maxExperience = AchievementsManager.PlayerLevels[cl];
 		cl = AchievementsManager.CurrentLvl;
-		cl = System.Math.Min (cl, 98);
+		cl = System.Math.Min (cl, 97);
 		var minExperience = AchievementsManager.PlayerLevels[cl];
 
 		var expBar = GetComponent<Image>();

@@ -20,8 +20,9 @@ public class MolotovBottle : MonoBehaviour {
     /// </summary>
     void OnCollisionEnter(Collision other)
     {
-        Instantiate(firePrefab, transform.position, new Quaternion());
-        audioSource.Play();
+        Instantiate(firePrefab, transform.position, Quaternion.identity);
+        // The bottle is destroyed at once, so its clip plays from a source of its own.
+        AudioSource.PlayClipAtPoint(audioSource.clip, transform.position);
         Destroy(gameObject);
     }
 }

@@ -28,7 +28,7 @@ public class RangedWeapon : Weapon
     {
         OnStaminaConsumingMethod();
 
-        if (weaponAmmo == 0)
+        if (weaponAmmo <= 0)
         {
             return;
         }

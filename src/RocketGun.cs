@@ -8,7 +8,7 @@ public class RocketGun : RangedWeapon
     {
        OnStaminaConsumingMethod();
 
-        if (weaponAmmo == 0)
+        if (weaponAmmo <= 0)
         {
             return;
         }

@@ -11,6 +11,12 @@ public class ShopBuyKnife : MonoBehaviour
 	public string tovarName = "knife";
 	public Sprite buttonDisable;
 	public Sprite buttonGray;
+	Sprite buttonNormal;
+
+	void Awake()
+	{
+		buttonNormal = GetComponent<Image>().sprite;
+	}
 
 	// Use this for initialization
 	void OnEnable()
@@ -28,6 +34,9 @@ public class ShopBuyKnife : MonoBehaviour
 
 	void InitAll()
 	{
+		// Starts from the normal look, so an item that has become affordable, or can be bought again, shows it.
+		GetComponent<Image>().sprite = buttonNormal;
+		GetComponent<Button>().enabled = true;
 		// Turns the sprite gray only; the button stays clickable, and Click checks money again.
 		if (price > CharParameters.inst.Money)
 		{

@@ -21,6 +21,7 @@ public class TextCurExpPoints : MonoBehaviour
 		// Captured on every enable, so earlier refunds become impossible once the panel is
 		// reopened.
 		exp_zapas = CharParameters.inst.ExpirencePoints;
+		ParamsEditHealth.spent = ParamsEditSpeed.spent = ParamsEditStamina.spent = ParamsEditStrangth.spent = 0;
 		GetComponent<Text>().text = "" + CharParameters.inst.ExpirencePoints;
 	}
 

@@ -7,6 +7,7 @@ using UnityEngine.UI;
 public class ParamsEditHealth : MonoBehaviour
 {
 	public int count = 1;
+	public static int spent;
 
 	// Use this for initialization
 	void Start()
@@ -18,6 +19,7 @@ public class ParamsEditHealth : MonoBehaviour
 	{
 		CharParameters.inst.Max_health += count / 10.0f;
 		CharParameters.inst.ExpirencePoints -= count;
+		spent += count;
 
 		TextCurExpPoints.inst.UpdVol();
 	}
@@ -28,9 +30,9 @@ public class ParamsEditHealth : MonoBehaviour
 		{
 			SetVol();
 		}
-		// A refund is allowed only while points spent this session remain; with exp_zapas 5 and 3
-		// left, two can be undone.
-		if (count == -1 && TextCurExpPoints.exp_zapas - CharParameters.inst.ExpirencePoints > 0)
+		// A refund is allowed only while points spent on this stat since the panel opened remain;
+		// with exp_zapas 5 and 3 left, all on this stat, two can be undone.
+		if (count == -1 && TextCurExpPoints.exp_zapas - CharParameters.inst.ExpirencePoints > 0 && spent > 0)
 		{
 			SetVol();
 		}
@@ -43,6 +45,7 @@ public class ParamsEditHealth : MonoBehaviour
 public class ParamsEditSpeed : MonoBehaviour
 {
 	public int count = 1;
+	public static int spent;
 
 	// Use this for initialization
 	void Start()
@@ -54,6 +57,7 @@ public class ParamsEditSpeed : MonoBehaviour
 	{
 		CharParameters.inst.Max_speed += count / 10.0f;
 		CharParameters.inst.ExpirencePoints -= count;
+		spent += count;
 
 		TextCurExpPoints.inst.UpdVol();
 	}
@@ -64,7 +68,7 @@ public class ParamsEditSpeed : MonoBehaviour
 		{
 			SetVol();
 		}
-		if (count == -1 && TextCurExpPoints.exp_zapas - CharParameters.inst.ExpirencePoints > 0)
+		if (count == -1 && TextCurExpPoints.exp_zapas - CharParameters.inst.ExpirencePoints > 0 && spent > 0)
 		{
 			SetVol();
 		}
@@ -77,6 +81,7 @@ public class ParamsEditSpeed : MonoBehaviour
 public class ParamsEditStamina : MonoBehaviour
 {
 	public int count = 1;
+	public static int spent;
 
 	// Use this for initialization
 	void Start()
@@ -88,6 +93,7 @@ public class ParamsEditStamina : MonoBehaviour
 	{
 		CharParameters.inst.Max_stamina += count / 10.0f;
 		CharParameters.inst.ExpirencePoints -= count;
+		spent += count;
 
 		TextCurExpPoints.inst.UpdVol();
 	}
@@ -98,7 +104,7 @@ public class ParamsEditStamina : MonoBehaviour
 		{
 			SetVol();
 		}
-		if (count == -1 && TextCurExpPoints.exp_zapas - CharParameters.inst.ExpirencePoints > 0)
+		if (count == -1 && TextCurExpPoints.exp_zapas - CharParameters.inst.ExpirencePoints > 0 && spent > 0)
 		{
 			SetVol();
 		}
@@ -111,6 +117,7 @@ public class ParamsEditStamina : MonoBehaviour
 public class ParamsEditStrangth : MonoBehaviour
 {
 	public int count = 1;
+	public static int spent;
 
 	// Use this for initialization
 	void Start()
@@ -122,6 +129,7 @@ public class ParamsEditStrangth : MonoBehaviour
 	{
 		CharParameters.inst.Max_strangth += count / 10.0f;
 		CharParameters.inst.ExpirencePoints -= count;
+		spent += count;
 
 		TextCurExpPoints.inst.UpdVol();
 	}
@@ -132,7 +140,7 @@ public class ParamsEditStrangth : MonoBehaviour
 		{
 			SetVol();
 		}
-		if (count == -1 && TextCurExpPoints.exp_zapas - CharParameters.inst.ExpirencePoints > 0)
+		if (count == -1 && TextCurExpPoints.exp_zapas - CharParameters.inst.ExpirencePoints > 0 && spent > 0)
 		{
 			SetVol();
 		}

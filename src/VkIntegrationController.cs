@@ -106,7 +106,7 @@ public class VkIntegrationController : MonoBehaviour
         string text = XLocalization.Get(VkIntegration.Instance.TextInvite);
         VkApi.VkApiInstance.Call(new VKRequest()
         {
-            url = string.Format("apps.sendRequest?user_id={0}&text='{1}'&type=invite", idFriend, text),
+            url = string.Format("apps.sendRequest?user_id={0}&text={1}&type=invite", idFriend, Uri.EscapeDataString(text)),
             CallBackFunction = OnInvite
         }
         );
@@ -145,6 +145,7 @@ public class VkIntegrationController : MonoBehaviour
         List<object> items = (List<object>)jr["response"];
         // users.get returns a plain array under "response". Only the first entry, the current
         // user, is used.
+        currentUser.Clear();
         currentUser.Add(VKUser.Deserialize(items[0])); 
         // Expects at least one UserManager in the scene. The first one found gets the name and the
         // photo.
@@ -168,8 +169,9 @@ public class VkIntegrationController : MonoBehaviour
 
     public void Login(Action LogedInHandler)
     {
-        // The handler is kept so LogOut can unsubscribe the same delegate. It is subscribed before
-        // Login so the LoggedIn event is not missed.
+        // The handler is kept so LogOut, or the next Login, can unsubscribe the same delegate. It is
+        // subscribed before Login so the LoggedIn event is not missed.
+        vkapi.LoggedIn -= LoggedInHandlerBase;
         LoggedInHandlerBase = LogedInHandler;
         vkapi.LoggedIn += LoggedInHandlerBase;
         sets = com.playGenesis.VkUnityPlugin.VkApi.VkSetts;  

@@ -87,7 +87,7 @@ public class Weapon : MonoBehaviour
         while (shooting)
         {
             // With bulletsConsumedPerShot at 0, the weapon never reloads.
-            if(weaponAmmo == 0 && bulletsConsumedPerShot != 0)
+            if(weaponAmmo <= 0 && bulletsConsumedPerShot != 0)
             {
                 // Ends the loop if reloading is already set. This class never sets that flag
                 // itself.

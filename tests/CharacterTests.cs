@@ -53,10 +53,10 @@ public class CharacterTests : SceneTest
         gun.staminaConsuming = 0;
         int kicks = 0, toggles = 0;
         bool wasKick = false, wasShooting = false;
-        for (int i = 0; i < 750; i++)
+        for (int i = 0; i < 1250; i++)
         {
             player.GetComponent<Rigidbody>().velocity = Vector3.zero;
-            melee.transform.position = new Vector3(0.8f, 1, 0);
+            melee.transform.position = new Vector3(i < 500 ? 5 : 0.8f, 1, 0);
             PlayerLoop.Frame();
             if (hand.GetBool("KickHand") && !wasKick) kicks++;
             if (gun.shooting != wasShooting) toggles++;
@@ -64,7 +64,7 @@ public class CharacterTests : SceneTest
             wasShooting = gun.shooting;
         }
         Assert.InRange(kicks, 2, 3);
-        Assert.InRange(toggles, 14, 15);
+        Assert.InRange(toggles, 24, 25);
         Assert.True(player.clf.lifes < 1000);
     }
 

@@ -107,6 +107,7 @@ public class UiTests : SceneTest
         Live(player.gameObject);
         Text points = Live(Make(Vector3.zero, null, typeof(Text), typeof(TextCurExpPoints))).GetComponent<Text>();
         Button plus = Live(Make(Vector3.zero, null, typeof(Button), edit)).GetComponent<Button>();
+        Button otherPlus = Live(Make(Vector3.zero, null, typeof(Button), edit == typeof(ParamsEditSpeed) ? typeof(ParamsEditHealth) : typeof(ParamsEditSpeed))).GetComponent<Button>();
         GameObject minusObject = Make(Vector3.zero, null, typeof(Button), edit);
         edit.GetField("count").SetValue(minusObject.GetComponent(edit), -1);
         Button minus = Live(minusObject).GetComponent<Button>();
@@ -119,8 +120,10 @@ public class UiTests : SceneTest
         points.gameObject.SetActive(false);
         points.gameObject.SetActive(true);
         minus.onClick.Invoke();
+        otherPlus.onClick.Invoke();
+        minus.onClick.Invoke();
         Assert.Equal(1.1f, value(), 4);
-        Assert.Equal(1, player.ExpirencePoints);
+        Assert.Equal(0, player.ExpirencePoints);
     }
 
     [Fact]
@@ -172,7 +175,11 @@ public class UiTests : SceneTest
         Assert.Equal(100, player.InventarArmor);
         Assert.Equal(0, player.InventarRPG);
         Assert.Equal(sold, knife.GetComponent<Image>().sprite);
-        Assert.False(knife.GetComponent<Button>().enabled);
+        Assert.False(knife.GetComponent<Button>().enabled || armor.GetComponent<Button>().enabled);
+        player.InventarArmor = 50;
+        armor.gameObject.SetActive(false);
+        armor.gameObject.SetActive(true);
+        Assert.True(armor.GetComponent<Button>().enabled);
     }
 
     [Fact]
@@ -254,12 +261,15 @@ public class UiTests : SceneTest
         Console.SetOut(console);
         Assert.Null(Find<VkJoinGroupWindow>());
         Assert.Equal(new[] { "{\"response\":1}", "{\"error\":{\"error_msg\":\"Unknown method, user or group: groups.join?group_id=0\"}}", "{\"response\":1}",
-            "Unknown method, user or group: apps.sendRequest?user_id=1234567&text='Присоединяйся ко мне в игре!'&type=invite" },
+            "Unknown method, user or group: apps.sendRequest?user_id=1234567&text=" + Uri.EscapeDataString("Присоединяйся ко мне в игре!") + "&type=invite" },
             log.ToString().Trim().Split(Environment.NewLine));
 
         ui.LogoutAndShowLoginWindow();
         Assert.True(ui.logoutWindow.gameObject.activeSelf && !ui.mainWindow.gameObject.activeSelf);
         Assert.False(controller.IsUserLoggedIn());
+        ui.Login_OnbuttonClick();
+        Run(0.1f);
+        Assert.Single(controller.currentUser);
         controller.Back();
         Assert.Equal("StarterScene", Application.loadedLevelName);
         Assert.Equal(1, Time.timeScale);

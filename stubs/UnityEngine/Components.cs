@@ -30,9 +30,12 @@ namespace UnityEngine
 
     public class AudioSource : Behaviour
     {
+        public AudioClip clip;
         public bool isPlaying { get; private set; }
         public void Play() { isPlaying = true; }
         public void Stop() { isPlaying = false; }
+        // There is no sound device here, so a clip played at a point is not heard.
+        public static void PlayClipAtPoint(AudioClip clip, Vector3 position) { }
     }
 
     public class Light : Behaviour
