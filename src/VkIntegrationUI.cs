@@ -18,13 +18,10 @@ public class VkIntegrationUI : MonoBehaviour
 
     public Text debugLog;
 
-    private static VkIntegrationUI instance
-;
+    private static VkIntegrationUI instance;
     public static VkIntegrationUI Instance
     {
-        get { return VkIntegrationUI.instance
-
-; }
+        get { return VkIntegrationUI.instance; }
     }
 
     public AudioClip success;
@@ -73,8 +70,7 @@ public class VkIntegrationUI : MonoBehaviour
         else
         {
             VkIntegrationUI prefab = Resources.Load<VkIntegrationUI>(Path.Combine(PATH_TO_PREFAB, PREFAB_NAME));
-            instance = Instantiate<VkIntegrationUI
->(prefab);
+            instance = Instantiate<VkIntegrationUI>(prefab);
         }
     }
 
