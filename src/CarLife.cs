@@ -33,7 +33,7 @@ public class CarLife : MonoBehaviour {
 
             if(destroy_time < 0) {
                 if (vzriv) {
-                    Transform t = Instantiate(vzriv, transform.position, transform.rotation) as Transform;
+                    Transform t = Instantiate(vzriv, transform.position, transform.rotation);
                     Destroy(t.gameObject, 1f);
                 }
                 pozhar = false;
@@ -56,7 +56,7 @@ public class CarLife : MonoBehaviour {
             
             SetDamage(v);
             if(v > 5 && sparks) {
-                Destroy((Instantiate(sparks, contact.point, sparks.rotation) as Transform).gameObject, 0.5f);
+                Destroy(Instantiate(sparks, contact.point, sparks.rotation).gameObject, 0.5f);
             }
 
             // Only the first contact point of each collision is used.

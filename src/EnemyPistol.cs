@@ -63,7 +63,7 @@ public class EnemyPistol : MonoBehaviour
 					{
 						rh.rigidbody.transform.root.GetComponent<CharLife>().SetDamage(50, 1);
 
-						tr = (Transform)Instantiate(blood, rh.point, Quaternion.identity);
+						tr = Instantiate(blood, rh.point, Quaternion.identity);
 						Destroy(tr.gameObject, 0.5f);
 					}
 					if (rh.rigidbody != null)
@@ -77,7 +77,7 @@ public class EnemyPistol : MonoBehaviour
 				// Sparks appear only when the hit had no CharLife.
 				if(tr == null)
 				{
-					tr = (Transform)Instantiate(sparks, rh.point, Quaternion.identity);
+					tr = Instantiate(sparks, rh.point, Quaternion.identity);
 					Destroy(tr.gameObject, 0.3f);
 				}
 			}

@@ -46,7 +46,7 @@ public class Fire : MonoBehaviour {
             // each object gets one copy.
             if (other.gameObject.GetComponent<IFire>().FireResistance <= 0 && other.transform.GetComponentsInChildren<Fire>().Length == 0)
             {
-                GameObject fire = Instantiate(gameObject, Vector3.zero, new Quaternion()) as GameObject;
+                GameObject fire = Instantiate(gameObject, Vector3.zero, new Quaternion());
                 fire.transform.SetParent(other.gameObject.transform);
                 fire.transform.localPosition = Vector3.zero;
             }

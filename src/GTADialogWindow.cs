@@ -21,7 +21,7 @@ public class GTADialogWindow : MonoBehaviour
     {
         // Needs a prefab named "GTADialogWindow" with this component in a Resources folder.
         GTADialogWindow asset = Resources.Load<GTADialogWindow>("GTADialogWindow");
-        GTADialogWindow dialog = GameObject.Instantiate(asset) as GTADialogWindow;
+        GTADialogWindow dialog = GameObject.Instantiate(asset);
 
         UIManager.SetToFront(dialog.GetComponent<Canvas>());
 

@@ -61,7 +61,7 @@ public class RangedWeapon : Weapon
                 if (hit.rigidbody.transform.root.GetComponent<CharLife>())
                 {
                     hit.rigidbody.transform.root.GetComponent<CharLife>().SetDamage(damage, 0.2f);
-                    particle = Instantiate(blood, hit.point, new Quaternion()) as Transform;
+                    particle = Instantiate(blood, hit.point, new Quaternion());
                     Destroy(particle.gameObject, 0.5f);
                 }
 
@@ -76,7 +76,7 @@ public class RangedWeapon : Weapon
             // Sparks appear only when no blood was spawned, which includes hits with no rigidbody.
             if (particle == null)
             {
-                particle = Instantiate(sparks, hit.point, new Quaternion()) as Transform;
+                particle = Instantiate(sparks, hit.point, new Quaternion());
                 Destroy(particle.gameObject, 0.3f);
             }
 

@@ -40,7 +40,7 @@ public class ThrowingWeapon : Weapon
 
         Vector3 missilePosition = transform.position;
         // The missile spawns 0.3 units ahead along the root's forward.
-        GameObject particle = Instantiate(itemPrefab, missilePosition + transform.root.forward * 0.3f, Quaternion.identity) as GameObject;
+        GameObject particle = Instantiate(itemPrefab, missilePosition + transform.root.forward * 0.3f, Quaternion.identity);
         // missileDirection is in the thrower's root frame: x is forward, y is up, z is right. For
         // example, (1, 0.5, 0) with magnitude 10 gives 10 forward and 5 up.
         particle.GetComponent<Rigidbody>().velocity =(missileDirection.x * transform.root.forward + missileDirection.y * transform.root.up + missileDirection.z * transform.root.right) * missileVelocityMagnitude;
