@@ -60,7 +60,7 @@ public class AIChar : MonoBehaviour
         target_pos =t;
     }
 	
-    float timeBetweenAtacke=3;
+    float timeBetweenAtacke=pauseBetweenAtacke;
 
     void FixedUpdate()
     {
@@ -132,21 +132,21 @@ public class AIChar : MonoBehaviour
 	                if (timeBetweenAtacke > 0)
 	                {
 	                    character.Attake(1);
-	                    timeBetweenAtacke -= (float)interval;
-	                    if (timeBetweenAtacke <= 0) timeBetweenAtacke = -3;
+	                    timeBetweenAtacke -= interval;
+	                    if (timeBetweenAtacke <= 0) timeBetweenAtacke = -pauseBetweenAtacke;
 	                }
 	                else
 	                {
 	                    character.Attake(0);
-	                    timeBetweenAtacke += (float)interval;
-	                    if (timeBetweenAtacke > 0) timeBetweenAtacke = 3;
+	                    timeBetweenAtacke += interval;
+	                    if (timeBetweenAtacke > 0) timeBetweenAtacke = pauseBetweenAtacke;
 	                }
 	            }
 	            else
 	            {
 	                character.Attake(0);
-	                timeBetweenAtacke += (float)interval;
-	                if (timeBetweenAtacke > 0) timeBetweenAtacke = 3;
+	                timeBetweenAtacke += interval;
+	                if (timeBetweenAtacke > 0) timeBetweenAtacke = pauseBetweenAtacke;
 	            }
 			}
 			else

@@ -11,7 +11,7 @@ public class Inventory : MonoBehaviour
     /// </summary>
     public Weapon NextWeapon(Weapon.WeaponID currentWeaponID)
     {
-        Weapon.WeaponID nextID = WeaponAsset.Instance.weapons[((int)(currentWeaponID + 1)) % WeaponAsset.Instance.weapons.Count].weaponID; ;
+        Weapon.WeaponID nextID = WeaponAsset.Instance.weapons[(int)(currentWeaponID + 1) % WeaponAsset.Instance.weapons.Count].weaponID;
 
         if (Switcher(nextID))
             return WeaponAsset.Instance.GetWeapon(nextID);

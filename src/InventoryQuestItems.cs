@@ -30,7 +30,7 @@ public class InventoryQuestItems : MonoBehaviour
 		GameObject go = Instantiate(goEmpty);
 		go.GetComponentInChildren<UnityEngine.UI.Text>().text = count.ToString();
 		go.GetComponent<UnityEngine.UI.Image>().sprite = item;
-		ItemData data = new ItemData(item, count, go.gameObject);
+		ItemData data = new ItemData(item, count, go);
 		data.id = id;
 		listItems.Add(data);
 	}

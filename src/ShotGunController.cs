@@ -50,8 +50,6 @@ public class ShotGunController : MonoBehaviour
 			fire.gameObject.SetActive(true);
 			Invoke("FireOff", 0.1f);
 
-			Transform tr = null;
-
 			Vector3 start_pos = transform.position;
 
 			// Moves the ray origin back along the barrel axis by 1 unit plus speed/5; at a speed
@@ -94,7 +92,7 @@ public class ShotGunController : MonoBehaviour
 				{
 					rh.rigidbody.transform.root.GetComponent<CharLife>().SetDamage(30, 1);
 
-					tr = (Transform)Instantiate(blood, rh.point, Quaternion.identity);
+					tr = Instantiate(blood, rh.point, Quaternion.identity);
 					Destroy(tr.gameObject, 0.5f);
 				}
 				if (rh.rigidbody != null)
@@ -109,7 +107,7 @@ public class ShotGunController : MonoBehaviour
 			// where blood did not.
 			if (tr == null)
 			{
-				tr = (Transform)Instantiate(sparks, rh.point, Quaternion.identity);
+				tr = Instantiate(sparks, rh.point, Quaternion.identity);
 				Destroy(tr.gameObject, 0.3f);
 			}
 		}
